@@ -54,6 +54,7 @@ public class VehicleSelection : MonoBehaviour
 		setLeftRightButtons (selectedVehicle, 0, List.Length - 1);
 		setLocks ();
 		totalEarningText.text = " $ " + PlayerPrefs.GetInt ("TotalEarning") + "";
+		freeCashFunction ();
 	}
 	
 	void freeCashFunction ()
