@@ -20,7 +20,7 @@ public class DriveScript : MonoBehaviour
 	public GameObject reverseLights;
 	GameObject hudCameraObj;
 	HudCameraScript hudScript;
-	int Platform;
+	RuntimePlatform platform;
 	GameObject gameplay;
 	GameObject raceButton;
 	TouchRace touchRaceObj;
@@ -38,9 +38,9 @@ public class DriveScript : MonoBehaviour
 		animation.Stop ("Take 001");
 		raceButton = GameObject.FindGameObjectWithTag ("Race");
 		touchRaceObj = raceButton.GetComponent<TouchRace> ();
-		Platform = (int)Application.platform;
+		platform = Application.platform;
 		hudCameraObj = GameObject.Find ("Hud Camera");
-		hudScript = (HudCameraScript)hudCameraObj.GetComponent ("HudCameraScript");
+		hudScript = hudCameraObj.GetComponent<HudCameraScript> ();
 		gameObject.GetComponent<AudioSource> ().volume = 0;
 		gameControllerObj = gameController.GetComponent<GameController> ();
 		StartCoroutine ("waitfun");
@@ -80,7 +80,7 @@ public class DriveScript : MonoBehaviour
 
 
 		power = accelerator * enginePower * engineStart;
-		if (Platform == (int)RuntimePlatform.WindowsEditor) {
+		if (platform == RuntimePlatform.WindowsEditor) {
 			power = Input.GetAxis ("Vertical") * enginePower;
 			steer = Input.GetAxis ("Horizontal") * maxSteer;
 			if (Input.GetKey ("space")) {
@@ -234,7 +234,7 @@ public class DriveScript : MonoBehaviour
 
 	WheelCollider GetCollider (int n)
 	{
-		return wheels [n].transform.gameObject.GetComponent ("WheelCollider")as WheelCollider;
+		return wheels [n].GetComponent<WheelCollider> ();
 		
 	}
 }

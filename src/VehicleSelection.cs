@@ -32,7 +32,7 @@ public class VehicleSelection : MonoBehaviour
 	Ray myRay2;
 	void Start ()
 	{
-		freeCashTimerScript =(Timer)freeCashTimer.GetComponent ("Timer");
+		freeCashTimerScript = freeCashTimer.GetComponent<Timer> ();
 		isLocked = false;
 		totalEarningText.text = " $ " + PlayerPrefs.GetInt ("TotalEarning") + "";
 		freeCashTimerText.transform.GetComponent<TextMesh> ().text = " " + freeCashTimerScript.remaningTime + " Remaning To Watch Add";

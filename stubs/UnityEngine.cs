@@ -43,7 +43,6 @@ namespace UnityEngine
 		}
 		public T AddComponent<T> () where T : Component => (T)AddComponent (typeof (T));
 		public T GetComponent<T> () => components.OfType<T> ().FirstOrDefault ();
-		public Component GetComponent (string type) => components.FirstOrDefault (c => c.GetType ().Name == type);
 		public Rigidbody rigidbody => GetComponent<Rigidbody> ();
 		public static GameObject Find (string name) => all.FirstOrDefault (g => g.activeInHierarchy && g.name == name);
 		public static GameObject FindGameObjectWithTag (string tag) => all.FirstOrDefault (g => g.activeInHierarchy && g.tag == tag);
@@ -54,7 +53,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
-		public Component GetComponent (string type) => gameObject.GetComponent (type);
 		public Rigidbody rigidbody => GetComponent<Rigidbody> ();
 		public AudioSource audio => GetComponent<AudioSource> ();
 		public Animation animation => GetComponent<Animation> ();
