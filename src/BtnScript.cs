@@ -15,7 +15,7 @@ public class BtnScript : MonoBehaviour
 	void Update ()
 	{
 		myRay = Camera.main.ScreenPointToRay (Input.mousePosition);
-		if (Physics.Raycast (myRay, out hit) && Input.GetMouseButtonDown (0) && hit.collider.gameObject == transform.gameObject) {
+		if (Physics.Raycast (myRay, out hit) && Input.GetMouseButtonDown (0) && hit.collider.gameObject == gameObject) {
 			transform.GetComponent<SpriteRenderer> ().sprite = pressBtnSprite;
 			
 		} 

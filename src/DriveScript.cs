@@ -61,9 +61,8 @@ public class DriveScript : MonoBehaviour
 		}
 		
 
-		transform.gameObject.rigidbody.centerOfMass = centerOfMass;
+		rigidbody.centerOfMass = centerOfMass;
 		Vector3 up = transform.TransformDirection (Vector3.up);
-		Vector3 Forward = transform.TransformDirection (Vector3.forward);
 		if (Physics.Raycast (transform.position, -up, out hit, 300)) {
 			Debug.DrawLine (transform.position, hit.point, Color.red);
 			
@@ -146,7 +145,7 @@ public class DriveScript : MonoBehaviour
 		getWheel (7).transform.Rotate (GetCollider (2).rpm * 6 * Time.deltaTime, 0, 0);
 		if (centralWheels.Length > 0) {
 			for (int i = 0; i <centralWheels.Length; i++) {
-				centralWheels [i].transform.Rotate (GetCollider (2).rpm * 6 * Time.deltaTime, 0, 0);
+				centralWheels [i].Rotate (GetCollider (2).rpm * 6 * Time.deltaTime, 0, 0);
 			}
 		}
 		if (audio.pitch <= 2 && raceOn) {
@@ -188,7 +187,7 @@ public class DriveScript : MonoBehaviour
 	{
 		hit.collider.gameObject.SetActive (false);
 		gameObject.GetComponent<Rigidbody> ().isKinematic = false;
-		gameObject.transform.GetChild (0).gameObject.SetActive (false);
+		transform.GetChild (0).gameObject.SetActive (false);
 		gameObject.GetComponent<AudioSource> ().enabled = false;
 		
 		raceOn = false;

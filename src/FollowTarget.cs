@@ -28,7 +28,6 @@ public class FollowTarget : MonoBehaviour
         float wantedRotationAngle = target.eulerAngles.y;
         float currentRotationAngle = transform.eulerAngles.y;
         currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
-        Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
         transform.Rotate(new Vector3(0, currentRotationAngle, 0));
         transform.LookAt(target);
     }

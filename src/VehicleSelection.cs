@@ -78,7 +78,7 @@ public class VehicleSelection : MonoBehaviour
 	
 	void buttonFunctions (RaycastHit mhit)
 	{
-		if (mhit.collider.gameObject == freeCashButton.gameObject) {
+		if (mhit.collider.gameObject == freeCashButton) {
 			iTween.MoveTo (freeCashDialog, iTween.Hash ("y", -1f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 		} 
 	}
@@ -100,26 +100,26 @@ public class VehicleSelection : MonoBehaviour
 	
 	void hit2Functions (RaycastHit mhit)
 	{
-		if (mhit.collider.gameObject == cashDialogButton.gameObject) {
+		if (mhit.collider.gameObject == cashDialogButton) {
 			iTween.MoveTo (cashDialog, iTween.Hash ("y", -8f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 			
 		}
 		
-		if (mhit.collider.gameObject == unlockDialogYesButton.gameObject) {
+		if (mhit.collider.gameObject == unlockDialogYesButton) {
 			unlockFunction ();
 			iTween.MoveTo (unlockDialog, iTween.Hash ("y", -8f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 			
 		}
 		
-		if (mhit.collider.gameObject == unlockDialogNoButton.gameObject) {
+		if (mhit.collider.gameObject == unlockDialogNoButton) {
 			iTween.MoveTo (unlockDialog, iTween.Hash ("y", -8f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 		}
 		
-		if (mhit.collider.gameObject == freeCashDialog.gameObject) {
+		if (mhit.collider.gameObject == freeCashDialog) {
 			iTween.MoveTo (freeCashDialog, iTween.Hash ("y", -5f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 		} 
 		
-		if (mhit.collider.gameObject == freeCashShowAddButton.gameObject) {
+		if (mhit.collider.gameObject == freeCashShowAddButton) {
 			
 			iTween.MoveTo (freeCashDialog, iTween.Hash ("y", -5f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
 			freeCashTimerScript.triger = false;
@@ -228,12 +228,12 @@ public class VehicleSelection : MonoBehaviour
 	void setAllGameObjectFalse (GameObject[] mlist)
 	{
 		for (int i = 0; i<mlist.Length; i++) {
-			mlist [i].gameObject.SetActive (false);
+			mlist [i].SetActive (false);
 		}
 	}
 	
 	void setGameObjectActive (GameObject[] mlist, int n)
 	{
-		mlist [n].gameObject.SetActive (true);
+		mlist [n].SetActive (true);
 	}
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
 			foreach (Type t in types)
 				AddComponent (t);
 		}
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive (bool value) => active = value;
