@@ -50,14 +50,14 @@ public class DriveScript : MonoBehaviour
 	{
 		
 		if (power > 0) {
-			Quaternion FinalRotation = Quaternion.Euler (body [index].transform.localRotation.x - 2.5f, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
-			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, FinalRotation, Time.deltaTime * 4);
+			Quaternion finalRotation = Quaternion.Euler (body [index].transform.localRotation.x - 2.5f, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
+			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, finalRotation, Time.deltaTime * 4);
 		} else if (power < 0) {
-			Quaternion FinalRotation = Quaternion.Euler (body [index].transform.localRotation.x + 2.5f, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
-			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, FinalRotation, Time.deltaTime * 4);
+			Quaternion finalRotation = Quaternion.Euler (body [index].transform.localRotation.x + 2.5f, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
+			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, finalRotation, Time.deltaTime * 4);
 		} else if (power == 0) {
-			Quaternion FinalRotation = Quaternion.Euler (body [index].transform.localRotation.x, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
-			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, FinalRotation, Time.deltaTime * 4);	
+			Quaternion finalRotation = Quaternion.Euler (body [index].transform.localRotation.x, body [index].transform.localRotation.y, body [index].transform.localRotation.z);
+			body [index].transform.localRotation = Quaternion.Slerp (body [index].transform.localRotation, finalRotation, Time.deltaTime * 4);	
 		}
 		
 

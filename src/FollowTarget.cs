@@ -21,7 +21,7 @@ public class FollowTarget : MonoBehaviour
     void LateUpdate()
     {
 
-        tempObj = Nexttarget(PlayerPrefs.GetInt("NextTarget"));
+        tempObj = NextTarget(PlayerPrefs.GetInt("NextTarget"));
         target = tempObj.transform;
         if (!target)
             return;
@@ -31,7 +31,7 @@ public class FollowTarget : MonoBehaviour
         transform.Rotate(new Vector3(0, currentRotationAngle, 0));
         transform.LookAt(target);
     }
-    GameObject Nexttarget(int n)
+    GameObject NextTarget(int n)
     {
         return Targets[n].gameObject;
 

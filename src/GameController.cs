@@ -9,7 +9,7 @@ public class GameController : MonoBehaviour
 	public GameObject hudCamera;
 	public Camera outSideCamera;
 	public Camera AirLaneCamera;
-	int levelPrefrence;
+	int levelPreference;
 	public Text objectiveText;
 	public string[] message;
 	public string[] listen;
@@ -29,10 +29,10 @@ public class GameController : MonoBehaviour
 		airPlaneControlls.SetActive (false);
 		outSideCamera.gameObject.SetActive (false);
 		AirLaneCamera.gameObject.SetActive (false); 
-		levelPrefrence = PlayerPrefs.GetInt ("Level");
-		if (levelPrefrence <= 12) {
-						levelPrefrence = levelPrefrence % 3;
-						CheckLevel (levelPrefrence);
+		levelPreference = PlayerPrefs.GetInt ("Level");
+		if (levelPreference <= 12) {
+						levelPreference = levelPreference % 3;
+						CheckLevel (levelPreference);
 				} else {
 			CheckLevel(2);
 				}
@@ -78,10 +78,10 @@ public class GameController : MonoBehaviour
 		Time.timeScale = 1;
 		Application.LoadLevel ("Main Menu");
 	}
-	void CheckLevel (int levelPrefrence)
+	void CheckLevel (int levelPreference)
 	{
 
-		switch (levelPrefrence) {
+		switch (levelPreference) {
 						case 1:
 								Level1Fun ();
 								break;

@@ -49,7 +49,7 @@ public class VehicleSelection : MonoBehaviour
 
 		myRay2 = Camera.main.ScreenPointToRay (Input.mousePosition);
 		if (Physics.Raycast (myRay2, out hit2) && Input.GetMouseButtonUp (0)) {
-			hit2Functions (hit2);
+			dialogButtonFunctions (hit2);
 		}
 		setLeftRightButtons (selectedVehicle, 0, List.Length - 1);
 		setLocks ();
@@ -98,7 +98,7 @@ public class VehicleSelection : MonoBehaviour
 		setGameObjectActive (List, selectedVehicle);
 	}
 	
-	void hit2Functions (RaycastHit mhit)
+	void dialogButtonFunctions (RaycastHit mhit)
 	{
 		if (mhit.collider.gameObject == cashDialogButton) {
 			iTween.MoveTo (cashDialog, iTween.Hash ("y", -8f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1.0f));
